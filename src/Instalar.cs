@@ -44,8 +44,7 @@ internal static class Instalar {
         string link = Path.Combine(Environment.GetFolderPath(folder), "Mundo PelvaFen.lnk");
         // WScript.Shell is reached by late binding, so no interop assembly is referenced.
         object shell = Activator.CreateInstance(Type.GetTypeFromProgID("WScript.Shell"));
-        Type shellType = shell.GetType();
-        object item = shellType.InvokeMember("CreateShortcut", BindingFlags.InvokeMethod, null, shell, new object[] {link});
+        object item = shell.GetType().InvokeMember("CreateShortcut", BindingFlags.InvokeMethod, null, shell, new object[] {link});
         try {
             Type itemType = item.GetType();
             itemType.InvokeMember("TargetPath", BindingFlags.SetProperty, null, item, new object[] {Executable});
